@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Difficulty levels that can be chosen.
+/// </summary>
+public enum Difficulty
+{
+    easy,
+    hard
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+// Stub for future feature
+public class PausePanelScriptVersusExtension : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

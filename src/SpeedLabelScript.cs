@@ -1,0 +1,48 @@
+using TMPro;
+using UnityEngine;
+
+/// <summary>
+/// Shows current speed as knots together with the point of sail.
+/// </summary>
+public class SpeedLabelScript : MonoBehaviour
+{
+    public ShipSpeedController shipSpeedController;
+    public TextMeshProUGUI speedLabel;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        SetSpeedLabel();
+    }
+
+    private void SetSpeedLabel()
+    {
+        float updateSpeed = shipSpeedController.currentSpeed;
+        // Speed per step times 400 gives the knots shown; 0.01 shows as 4. The int cast truncates.
+        updateSpeed = updateSpeed * 400;
+        int roundSpeed = (int)updateSpeed;
+        string pointFormat = string.Empty;
+        switch (shipSpeedController.shipPoint)
+        {
+            case sailingPoint.beamReach:
+                pointFormat = "on a reach";
+                break;
+
+            case sailingPoint.running:
+                pointFormat = "on a run";
+                break;
+
+            case sailingPoint.irons:
+                pointFormat = "in irons";
+                break;
+        }
+
+        speedLabel.SetText(roundSpeed.ToString() + " knots " + pointFormat);
+    }
+}
