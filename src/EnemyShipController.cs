@@ -4,7 +4,6 @@ using System;
 
 
 
-public enum Direction { N, E, S, W };
 
 /// <summary>
 /// Enemy AI. It chases the nearest player, circles to line up a broadside, steers around
