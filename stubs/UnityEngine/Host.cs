@@ -25,6 +25,8 @@ namespace UnityEngine
         static Dictionary<(Collider2D, Collider2D), bool> contacts = new Dictionary<(Collider2D, Collider2D), bool>();
         static double realTime;
         static double fixedTime;
+        static double gameTime;
+        static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static int frame;
 
         internal class Routine
@@ -91,7 +93,7 @@ namespace UnityEngine
             Input.keysDown.Clear();
             Time.time = 0f;
             Time.timeScale = 1f;
-            realTime = fixedTime = 0;
+            realTime = fixedTime = gameTime = 0;
             Application.quitRequested = false;
         }
 
@@ -111,14 +113,12 @@ namespace UnityEngine
             }
         }
 
-        // One frame of dt real seconds.
+        // One frame of dt real seconds. Time.time is the time at the frame's start, as in the engine.
         public static void Step(float dt = FixedStep)
         {
-            realTime += dt;
             Time.deltaTime = dt * Time.timeScale;
-            Time.time += Time.deltaTime;
             scene.ToArray().ForEach(Wake);
-            while (fixedTime + FixedStep <= Time.time + 1e-5)
+            while (fixedTime + FixedStep <= gameTime + 1e-6)
             {
                 fixedTime += FixedStep;
                 Time.deltaTime = FixedStep;
@@ -158,6 +158,8 @@ namespace UnityEngine
             }
             Input.keysDown.Clear();
             frame++;
+            realTime += dt;
+            Time.time = (float)(gameTime += dt * Time.timeScale);
         }
 
         // Awake runs once for each script of an object that is active in the scene.
@@ -180,18 +182,21 @@ namespace UnityEngine
             return scene.ToArray().SelectMany(g => g.components.OfType<MonoBehaviour>().ToArray());
         }
 
-        // Start runs before a script's first FixedUpdate or Update.
+        // Every pending Start runs before the scripts' FixedUpdate or Update.
         static void SendAll(string message)
         {
+            foreach (MonoBehaviour b in Live().Where(b => !b.started))
+            {
+                if (b && b.enabled && b.gameObject.activeInHierarchy)
+                {
+                    b.started = true;
+                    Send(b, "Start");
+                }
+            }
             foreach (MonoBehaviour b in Live())
             {
                 if (b && b.enabled && b.gameObject.activeInHierarchy)
                 {
-                    if (!b.started)
-                    {
-                        b.started = true;
-                        Send(b, "Start");
-                    }
                     Send(b, message);
                 }
             }
@@ -220,7 +225,11 @@ namespace UnityEngine
 
         static void Send(MonoBehaviour target, string message, object argument = null)
         {
-            MethodInfo method = target.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            var key = (target.GetType(), message);
+            if (!methods.TryGetValue(key, out MethodInfo method))
+            {
+                method = methods[key] = key.Item1.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            }
             if (method == null)
             {
                 return;
@@ -237,7 +246,7 @@ namespace UnityEngine
 
         static void Log(Exception e)
         {
-            Console.Error.WriteLine(e.GetType().Name + ": " + e.Message + e.StackTrace?.Split('\n').FirstOrDefault());
+            Console.Error.WriteLine(e);
             Errors.Add(e);
         }
 
