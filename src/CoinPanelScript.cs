@@ -28,9 +28,9 @@ public class CoinPanelScript : MonoBehaviour
             image.enabled = false;
         }
 
-        // Fills from the last image backwards, and index 0 is never lit. For example, gold 60
-        // lights three icons (60, 35, 10), and gold 0 lights none.
-        for (int i = goldController.gold, j = images.Length - 1; i > 0 && j > 0; j -= 1, i -= 25)
+        // Fills from the last image backwards. For example, gold 60 lights three icons (60, 35,
+        // 10), and gold 0 lights none.
+        for (int i = goldController.gold, j = images.Length - 1; i > 0 && j >= 0; j -= 1, i -= 25)
         {
             images[j].enabled = true;
         }

@@ -26,8 +26,8 @@ public class CreditScrollerScript : MonoBehaviour
     }
 
     void FixedUpdate(){
-        // Scrolling stops once the button's y reaches half of Screen.height.
-        if (continueButton.transform.position.y < Screen.height * .5){
+        // Scrolling stops once the button's y reaches half of Screen.height or the trigger is seen.
+        if (keepScrolling && continueButton.transform.position.y < Screen.height * .5){
             rect.transform.position = new Vector3(rect.transform.position.x, rect.transform.position.y + speed, rect.transform.position.z);
         }
     }

@@ -35,10 +35,6 @@ public class EnemyDieScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Looked up again every frame, so credit always goes to the first object tagged Player,
-        // whatever hit last.
-        lastHitBy = GameObject.FindGameObjectWithTag("Player");
-
         if (lastHitBy != null){
             playerGold = lastHitBy.GetComponent<ShipGoldController>();
         }

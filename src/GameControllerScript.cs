@@ -144,6 +144,7 @@ public class GameControllerScript : MonoBehaviour
         if (isSurvival)
         {
             SpawnEnemiesContinuous();
+            CheckForWinSurvival();
         } else
         {
             CheckForWin();
@@ -302,8 +303,7 @@ public class GameControllerScript : MonoBehaviour
             // overwritten from the wave tables.
             nextSpawnTime = Time.time + spawnDelay;
 
-            // The locator is turned on once something has spawned. ShowWinPanel is the place that
-            // hides it again.
+            // The locator is turned on once something has spawned. The win panel hides it again.
             if (!enemyLocator.active)
             {
                 enemyLocator.SetActive(true);
@@ -412,6 +412,7 @@ public class GameControllerScript : MonoBehaviour
     {
         // Real time is used so the wait still ends if timeScale is 0.
         yield return new WaitForSecondsRealtime(delay);
+        enemyLocator.SetActive(false);
         isWaveWon = true;
         nextSpawnTime = 0f;
         // This increment is the only place in Update's path that advances the wave. It happens

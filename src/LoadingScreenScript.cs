@@ -22,9 +22,8 @@ public class LoadingScreenScript : MonoBehaviour
         // The first saying changes after delay seconds. Until then, the text shows whatever
         // loadingText started with.
         waitTime = Time.time + delay;
-        // The integer Range excludes its maximum, so subtracting 1 gives indices from 0 to Length
-        // - 2.
-        index = Random.Range(1, sayings.Length) - 1;
+        // The integer Range excludes its maximum, so any index from 0 to Length - 1 can come up.
+        index = Random.Range(0, sayings.Length);
     }
 
     // Update is called once per frame
@@ -33,11 +32,11 @@ public class LoadingScreenScript : MonoBehaviour
 
         if (Time.time > waitTime)
         {
-            newIndex = Random.Range(1, sayings.Length) - 1;
+            newIndex = Random.Range(0, sayings.Length);
             // Re-rolls so the same saying is never shown twice in a row.
             while (newIndex == index)
             {
-                newIndex = Random.Range(1, sayings.Length) - 1;
+                newIndex = Random.Range(0, sayings.Length);
             }
             loadingText.SetText(sayings[newIndex]);            
             index = newIndex;

@@ -101,7 +101,7 @@ public class VersusModeControllerScript : MonoBehaviour
         GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
         foreach (GameObject player in players)
         {
-            if (player.GetComponent<ShipHealthController>().isDead && player.GetComponent<EnemyDieScript>().isCalled && !isGameOver)
+            if (player.GetComponent<ShipHealthController>().isDead && player.GetComponent<VersusModeShipScript>().isCalled && !isGameOver)
             {
                 // Deactivating the ship in the coroutine removes it from FindGameObjectsWithTag,
                 // which keeps the same death from starting another respawn next frame.
@@ -124,7 +124,7 @@ public class VersusModeControllerScript : MonoBehaviour
         // The death flags are cleared last so the ship counts as alive only after its state is
         // reset.
         player.GetComponent<ShipHealthController>().isDead = false;
-        player.GetComponent<EnemyDieScript>().isCalled = false;
+        player.GetComponent<VersusModeShipScript>().isCalled = false;
     }
 
     public IEnumerator ProcessPlayerLoss(GameObject player, int spawnDelay)

@@ -1,6 +1,9 @@
 using System;
 using System.Linq;
+using System.Reflection;
+using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The engine stand-in keeps one scene, so the tests run one at a time.
@@ -33,6 +36,53 @@ public abstract class TestScene
     protected static GameObject Make(string name, string tag = "Untagged") => BattleScene.Make(name, tag);
 
     protected static T Add<T>(GameObject go, Action<T> set = null) where T : Component, new() => BattleScene.Add(go, set);
+
+    // A prefab with only a tag, to count the copies that the scripts make of it.
+    protected static GameObject Marker(string tag)
+    {
+        GameObject prefab = Make(tag + " Marker", tag);
+        Host.KeepAsPrefab(prefab);
+        return prefab;
+    }
+
+    // A copy of player 1's ship, as player 2.
+    protected static GameObject SecondPlayer(BattleScene scene, float x, float y)
+    {
+        GameObject ship = Spawn(scene.player, x, y);
+        ship.GetComponent<ShipHealthController>().shipName = "Player 2";
+        return ship;
+    }
+
+    static readonly Type[] widgetTypes = { typeof(TextMeshProUGUI), typeof(TMP_InputField), typeof(Button), typeof(Slider), typeof(Image), typeof(AudioSource) };
+
+    // Gives each unset panel, widget or widget array of a UI script a blank object of its own.
+    protected static T Widgets<T>(T script)
+    {
+        foreach (FieldInfo field in typeof(T).GetFields())
+        {
+            Type type = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType;
+            if ((object)field.GetValue(script) != null || (type != typeof(GameObject) && !widgetTypes.Contains(type)))
+            {
+                continue;
+            }
+            Func<object> make = () => type == typeof(GameObject) ? Make(field.Name)
+                : typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(Make(field.Name), null);
+            if (field.FieldType.IsArray)
+            {
+                Array array = Array.CreateInstance(type, 3);
+                for (int i = 0; i < 3; i++)
+                {
+                    array.SetValue(make(), i);
+                }
+                field.SetValue(script, array);
+            }
+            else
+            {
+                field.SetValue(script, make());
+            }
+        }
+        return script;
+    }
 
     // Runs frames until the condition holds, for at most the given real seconds.
     protected static void RunUntil(Func<bool> condition, float seconds = 60f)

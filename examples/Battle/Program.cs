@@ -81,18 +81,18 @@ public static class Program
             {
                 Console.WriteLine(at + $"error logged: {e.GetType().Name}: {e.Message}");
             }
-            if (game.winPanel.activeInHierarchy)
+            if (game.winPanel.active)
             {
                 Console.WriteLine(at + $"wave {wave + 1} won: \"{game.winPanelText.text}\"; continue pressed");
                 wave = game.currentWave;
                 game.StartWave();
             }
-            if (game.gameOverPanel.activeInHierarchy)
+            if (game.gameOverPanel.active)
             {
                 Console.WriteLine(at + "game over");
                 return;
             }
-            if (game.winGamePanel.activeInHierarchy)
+            if (game.winGamePanel.active)
             {
                 Console.WriteLine(at + "game won: all ten waves are beaten");
                 return;

@@ -93,6 +93,7 @@ namespace UnityEngine
             Input.keysDown.Clear();
             Time.time = 0f;
             Time.timeScale = 1f;
+            AudioListener.volume = 1f;
             realTime = fixedTime = gameTime = 0;
             Application.quitRequested = false;
         }
