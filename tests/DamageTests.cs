@@ -8,6 +8,32 @@ using Xunit;
 public class DamageTests : TestScene
 {
     [Fact]
+    public void DamageChangesTheSpriteByThresholdsAndZeroHpSinksTheShipOnce()
+    {
+        BattleScene scene = Battle();
+        ShipHealthController health = scene.player.GetComponent<ShipHealthController>();
+        health.explosionVFX = Marker("Explosion");
+        scene.player.GetComponent<PlayerDieController>().remainsVFX = Marker("Remains");
+        Slider slider = Add<Slider>(Make("Health Slider"));
+        Add<HealthIndicatorScript>(slider.gameObject, h => { h.slider = slider; h.shipHealthController = health; });
+
+        foreach ((float damage, int sprite) in new[] { (50f, 0), (5f, 1), (25f, 2), (20f, 3) })
+        {
+            health.TakeDamage(damage);
+            Host.Step();
+            Assert.Equal(health.sprites[sprite], health.spriteRenderer.sprite);
+        }
+        Assert.Equal(0f, slider.value);
+        Assert.True(health.isDead);
+        Host.Run(0.2f);
+        Assert.True(scene.player);
+        Host.Run(0.1f);
+        Assert.True(scene.player == null);
+        Assert.Single(GameObject.FindGameObjectsWithTag("Explosion"));
+        Assert.Single(GameObject.FindGameObjectsWithTag("Remains"));
+    }
+
+    [Fact]
     public void SunkEnemyCreditsTheShipThatHitItLastOnceAndTheLabelsShowIt()
     {
         BattleScene scene = Battle();
