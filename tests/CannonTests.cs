@@ -44,4 +44,27 @@ public class CannonTests : TestScene
         shots.Add(cannons.shot);
         Assert.Equal(2, shots.Count);
     }
+
+    [Fact]
+    public void BallSplashesPastItsRangeAndCrashesOnAnObstruction()
+    {
+        BattleScene scene = Battle();
+        scene.player.GetComponent<ShipSpeedController>().speed = 0f;
+        CannonballScript ball = scene.cannonball.GetComponent<CannonballScript>();
+        ball.splashVFX = Marker("Splash");
+        ball.crashVFX = Marker("Crash");
+        GameObject rock = Make("Rock", "Obstruction");
+        rock.transform.position = new Vector3(-2f, 0f, 0f);
+        BattleScene.Circle(rock, 0.3f, false);
+        ShipCannonController cannons = scene.player.GetComponent<ShipCannonController>();
+
+        cannons.FireRightCannons();
+        cannons.FireLeftCannons();
+        Host.Run(0.5f);
+        Assert.Single(GameObject.FindGameObjectsWithTag("Crash"));
+        Assert.Single(GameObject.FindGameObjectsWithTag("Ammo"));
+        Host.Run(0.5f);
+        Assert.Single(GameObject.FindGameObjectsWithTag("Splash"));
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Ammo"));
+    }
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -87,5 +88,67 @@ public class GameControllerTests : TestScene
         Assert.True(game.isGameWon);
         RunUntil(() => game.winGamePanel.active, 3f);
         Assert.True(game.winGamePanel.active);
+    }
+
+    [Fact]
+    public void SoloGameIsOverThreeSecondsAfterPlayerOneSinksAndSurvivalCountsTheSunk()
+    {
+        GameControllerScript game = Battle().game;
+        game.isSurvival = true;
+        game.enemiesDefeatedThisWave = 4f;
+        SurvivalGameOverPanelScript panel = Add<SurvivalGameOverPanelScript>(game.gameOverPanel, p =>
+        {
+            p.gameController = game;
+            p.text = game.gameOverPanel.GetComponent<TextMeshProUGUI>();
+        });
+
+        game.player1Health.TakeDamage(100f);
+        Host.Run(2.9f);
+        Assert.False(game.gameOverPanel.active);
+        Host.Run(0.2f);
+        Assert.True(game.gameOverPanel.active);
+        Assert.Equal("Lose", game.musicBox.clip.name);
+        Assert.True(game.isPaused);
+        Assert.Equal("You showed a fine spirit and sank 4 pirates before finding a watery grave.", panel.text.text);
+    }
+
+    [Fact]
+    public void CoopGameIsOverOnlyWhenBothShipsAreSunk()
+    {
+        BattleScene scene = Battle();
+        GameControllerScript game = scene.game;
+        game.is2Player = true;
+        game.player2 = SecondPlayer(scene, 2f, 0f);
+        game.player2Health = game.player2.GetComponent<ShipHealthController>();
+
+        game.player1Health.TakeDamage(100f);
+        Host.Run(4f);
+        Assert.False(game.gameOverPanel.active);
+        game.player2Health.TakeDamage(100f);
+        Host.Run(3.1f);
+        Assert.True(game.gameOverPanel.active);
+    }
+
+    [Fact]
+    public void EnemiesSpawnedOnEasyOrHardGetThatDifficultysHealthSpeedAndReload()
+    {
+        BattleScene scene = Battle();
+        foreach ((bool easy, float health, float speed, float reload) in new[] { (true, 20f, 0.01f, 4f), (false, 30f, 0.015f, 3f) })
+        {
+            if (easy)
+            {
+                scene.game.SetDifficultyEasy();
+            }
+            else
+            {
+                scene.game.SetDifficultyHard();
+            }
+            GameObject enemy = Spawn(scene.enemy, 5f, 0f);
+            Host.Step();
+            ShipHealthController hull = enemy.GetComponent<ShipHealthController>();
+            Assert.Equal((health, health), (hull.currentHP, hull.maxHP));
+            Assert.Equal(speed, enemy.GetComponent<EnemyShipController>().speed);
+            Assert.Equal(reload, enemy.GetComponentInChildren<EnemyCannonScript>().reloadTime);
+        }
     }
 }

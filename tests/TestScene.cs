@@ -84,6 +84,19 @@ public abstract class TestScene
         return script;
     }
 
+    // A closed port panel for the game, with blank widgets; AssignShip picks its ship.
+    protected static PortPanelScript PortPanel(GameControllerScript game)
+    {
+        PortPanelScript panel = Widgets(Add<PortPanelScript>(Make("Port Panel"), p =>
+        {
+            p.gameController = game;
+            p.audioSource = Add<AudioSource>(p.gameObject);
+            p.coinPanelScript = Widgets(Add<CoinPanelScript>(BattleScene.Make("Coins", parent: p.transform)));
+        }));
+        panel.gameObject.SetActive(false);
+        return panel;
+    }
+
     // Runs frames until the condition holds, for at most the given real seconds.
     protected static void RunUntil(Func<bool> condition, float seconds = 60f)
     {

@@ -18,11 +18,11 @@ namespace UnityEngine
 
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 up => new Vector3(0, 1, 0);
-        public static Vector3 right => new Vector3(1, 0, 0);
+        internal static Vector3 right => new Vector3(1, 0, 0);
         public static Vector3 forward => new Vector3(0, 0, 1);
 
-        public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
-        public Vector3 normalized => magnitude > 1e-5f ? this * (1f / magnitude) : zero;
+        internal float magnitude => MathF.Sqrt(x * x + y * y + z * z);
+        internal Vector3 normalized => magnitude > 1e-5f ? this * (1f / magnitude) : zero;
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
@@ -30,8 +30,8 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static Vector3 operator *(float d, Vector3 a) => a * d;
 
-        public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
-        public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+        internal static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
+        internal static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 
         // Unsigned angle in degrees, 0 to 180.
@@ -91,7 +91,7 @@ namespace UnityEngine
 
         public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
-        public static Quaternion AngleAxis(float angle, Vector3 axis)
+        internal static Quaternion AngleAxis(float angle, Vector3 axis)
         {
             Vector3 n = axis.normalized;
             float half = angle * MathF.PI / 360f;
@@ -105,9 +105,9 @@ namespace UnityEngine
             return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
         }
 
-        public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
+        internal static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
-        public static Quaternion FromToRotation(Vector3 from, Vector3 to)
+        internal static Quaternion FromToRotation(Vector3 from, Vector3 to)
         {
             if (from.magnitude < 1e-5f || to.magnitude < 1e-5f)
             {
@@ -128,7 +128,7 @@ namespace UnityEngine
             return axis.magnitude > 1e-6f ? Vector3.forward : Vector3.right;
         }
 
-        public Quaternion inverse => new Quaternion(-x, -y, -z, w);
+        internal Quaternion inverse => new Quaternion(-x, -y, -z, w);
 
         public Vector3 eulerAngles
         {

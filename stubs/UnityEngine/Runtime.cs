@@ -8,7 +8,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get; internal set; }
-        public static float deltaTime { get; internal set; }
+        internal static float deltaTime { get; set; }
         public static float timeScale = 1f;
     }
 
