@@ -171,11 +171,7 @@ namespace UnityEngine
             return c;
         }
 
-        public bool active
-        {
-            get => activeInHierarchy;
-            set => SetActive(value);
-        }
+        public bool active => activeInHierarchy;
 
         internal bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
