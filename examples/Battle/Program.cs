@@ -77,6 +77,7 @@ public static class Program
                 lastKills = kills.kills;
                 Console.WriteLine(at + $"{playerHealth.shipName}: {lastGold} gold, {lastKills} kills");
             }
+            // Each distinct error the stand-in logged, once.
             foreach (Exception e in Host.Errors.Where(e => errors.Add(e.GetType().Name + e.Message)))
             {
                 Console.WriteLine(at + $"error logged: {e.GetType().Name}: {e.Message}");
