@@ -17,7 +17,7 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !IsNull(o);
         public static bool operator ==(Object a, Object b) => IsNull(a) ? IsNull(b) : !IsNull(b) && ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public override bool Equals(object other) => other is Object o ? this == o : other == null && IsNull(this);
+        public override bool Equals(object other) => ReferenceEquals(this, other) || (other == null && IsNull(this));
         public override int GetHashCode() => base.GetHashCode();
 
         // Copies a GameObject with its children and components into the scene.
