@@ -275,6 +275,9 @@ public class GameControllerScript : MonoBehaviour
 
     private void SpawnEnemiesContinuous()
     {
+        // Once the game is won, no more spawns happen.
+        if (isGameWon) return;
+
         if (GameObject.FindWithTag("Enemy"))
         {
             // Counts only active objects tagged Enemy.

@@ -88,6 +88,9 @@ public class GameControllerTests : TestScene
         Assert.True(game.isGameWon);
         RunUntil(() => game.winGamePanel.active, 3f);
         Assert.True(game.winGamePanel.active);
+        // No pirate spawns behind the win panel.
+        Host.Run(6f);
+        Assert.False(GameObject.FindWithTag("Enemy"));
     }
 
     [Fact]

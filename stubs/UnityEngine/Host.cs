@@ -16,6 +16,9 @@ namespace UnityEngine
         // Exceptions thrown by messages, in the order they happened.
         public static readonly List<Exception> Errors = new List<Exception>();
 
+        // Type, message and throwing method of the errors already written to stderr.
+        static HashSet<(Type, string, MethodBase)> written = new HashSet<(Type, string, MethodBase)>();
+
         public static bool QuitRequested => Application.quitRequested;
 
         internal static List<GameObject> scene = new List<GameObject>();
@@ -88,6 +91,7 @@ namespace UnityEngine
             destroyQueue.Clear();
             contacts.Clear();
             Errors.Clear();
+            written.Clear();
             Input.buttons.Clear();
             Input.axes.Clear();
             Input.keysDown.Clear();
@@ -245,9 +249,13 @@ namespace UnityEngine
             }
         }
 
+        // Every error is kept; stderr gets each distinct one once.
         static void Log(Exception e)
         {
-            Console.Error.WriteLine(e);
+            if (written.Add((e.GetType(), e.Message, e.TargetSite)))
+            {
+                Console.Error.WriteLine(e);
+            }
             Errors.Add(e);
         }
 

@@ -86,10 +86,12 @@ namespace UnityEngine.SceneManagement
             }
         }
 
+        // An index outside the build's scenes throws before the current scene is touched.
         static void Load(int index)
         {
+            Scene scene = new Scene { name = buildScenes[index], buildIndex = index };
             Host.ClearScene();
-            activeScene = new Scene { name = buildScenes[index], buildIndex = index };
+            activeScene = scene;
             sceneLoaded?.Invoke(activeScene);
         }
     }
