@@ -47,7 +47,7 @@ public class EnemyDieScript : MonoBehaviour
             if (playerGold != null){
             playerGold.AddGold(goldValue);
             }
-            if (lastHitBy.GetComponent<KillCounterScript>() != null){
+            if (lastHitBy != null && lastHitBy.GetComponent<KillCounterScript>() != null){
                 lastHitBy.GetComponent<KillCounterScript>().addKill();
             } 
             if (remainsVFX != null){

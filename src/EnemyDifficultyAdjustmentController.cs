@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Sets enemy health, speed and cannon reload from the game's difficulty. Other difficulty values
-/// leave health and speed as set in the inspector.
+/// leave health, speed and reload as set in the inspector.
 /// </summary>
 public class EnemyDifficultyAdjustmentController : MonoBehaviour
 {
@@ -48,10 +48,10 @@ public class EnemyDifficultyAdjustmentController : MonoBehaviour
                 healthController.currentHP = hardHealth;
                 healthController.maxHP = hardHealth;
                 shipController.speed = hardSpeed;
-            }
-            foreach (EnemyCannonScript cannon in cannons)
-            {
-                cannon.reloadTime = hardCannonReload; 
+                foreach (EnemyCannonScript cannon in cannons)
+                {
+                    cannon.reloadTime = hardCannonReload; 
+                }
             }
         }
         
@@ -78,10 +78,10 @@ public class EnemyDifficultyAdjustmentController : MonoBehaviour
                 healthController.currentHP = hardHealth;
                 healthController.maxHP = hardHealth;
                 shipController.speed = hardSpeed;
-            }
-            foreach (EnemyCannonScript cannon in cannons)
-            {
-                cannon.reloadTime = hardCannonReload; 
+                foreach (EnemyCannonScript cannon in cannons)
+                {
+                    cannon.reloadTime = hardCannonReload; 
+                }
             }
         }   
     }

@@ -65,14 +65,18 @@ public class EnemyLocatorScript : MonoBehaviour
     Vector3 LocateClosestEnemy()
     {
         GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+        // With no enemy left the arrow keeps its last target.
+        if (enemies.Length == 0)
+        {
+            return nearestEnemyPosition;
+        }
         float[] enemyDistances = new float[enemies.Length];
 
         for (int i = 0; i < enemies.Length; i++){
             enemyDistances[i] = Vector3.Distance(enemies[i].transform.position, transform.position);
         }
 
-        // Needs at least one Enemy: Min on an empty array throws. On ties, IndexOf picks the first
-        // one found.
+        // On ties, IndexOf picks the first one found.
         var min = enemyDistances.Min();
         var index = System.Array.IndexOf(enemyDistances, min);
         return enemies[index].transform.position;

@@ -187,15 +187,14 @@ public class EnemyShipController : MonoBehaviour
         //Determine the direction the ship is facing.
         float directionAngle = Vector3.SignedAngle(transform.right, northMarker.right, Vector3.forward);
         
-        // Bands are open. Exactly ±45, ±135, and values from 179 up to 180 match none, so the last
-        // direction is kept.
+        // Bands are open. Exactly ±45 and ±135 match none, so the last direction is kept.
         if(directionAngle > -45.0f && directionAngle < 45.0f) {
             shipDirection = Direction.N;
         }
         else if(directionAngle > 45.0f && directionAngle < 135.0f){
             shipDirection = Direction.E;
         }
-        else if((directionAngle > 135.0f && directionAngle < 179.0f) || (directionAngle > -180.0f && directionAngle < -135.0f)){
+        else if((directionAngle > 135.0f && directionAngle <= 180.0f) || (directionAngle > -180.0f && directionAngle < -135.0f)){
             shipDirection = Direction.S;
         }
         else if(directionAngle > -135.0f && directionAngle < -45.0f){

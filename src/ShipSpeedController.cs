@@ -57,8 +57,8 @@ public class ShipSpeedController : MonoBehaviour
     private void DetermineDirection()
     {
         // The angle is measured against the north marker's right axis. The four 90-degree sectors
-        // leave the exact boundaries (±45, ±135, and 179 to 180) unmatched, and there the previous
-        // heading stays.
+        // leave the exact boundaries (±45 and ±135) unmatched, and there the previous heading
+        // stays.
         var targetAngle = Vector3.SignedAngle(transform.right, northMarker.right, Vector3.forward);
         if (targetAngle > -45 && targetAngle < 45)
         {
@@ -68,7 +68,7 @@ public class ShipSpeedController : MonoBehaviour
         {
             shipDirection = Direction.E;
         }
-        else if ((targetAngle > 135 && targetAngle < 179) || (targetAngle > -180 && targetAngle < -135))
+        else if ((targetAngle > 135 && targetAngle <= 180) || (targetAngle > -180 && targetAngle < -135))
         {
             shipDirection = Direction.S;
         }

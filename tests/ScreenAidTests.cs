@@ -38,6 +38,15 @@ public class ScreenAidTests : TestScene
         Spawn(scene.enemy, -3f, -1f);
         Host.Run(0.1f);
         Assert.False(arrow.image.enabled);
+
+        // With every enemy gone the arrow still updates: none is on screen, so it shows.
+        foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
+        {
+            Object.Destroy(enemy);
+        }
+        Host.Run(0.1f);
+        Assert.True(arrow.image.enabled);
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]
