@@ -298,7 +298,7 @@ public class GameControllerScript : MonoBehaviour
                 spawnPosition = spawnPoints[Random.Range(0, spawnPoints.Length)];
             }
 
-            GameObject instance = Instantiate(enemies[Random.RandomRange(0, enemies.Length)], spawnPosition.position, Quaternion.identity) as GameObject;
+            Instantiate(enemies[Random.RandomRange(0, enemies.Length)], spawnPosition.position, Quaternion.identity);
 
             lastSpawnPosition = spawnPosition;
 
@@ -368,7 +368,7 @@ public class GameControllerScript : MonoBehaviour
                 enemyToSpawn = enemies[Random.RandomRange(0, enemies.Length)];
             }
 
-            GameObject instance = Instantiate(enemyToSpawn, spawnPosition.position, Quaternion.identity) as GameObject;
+            Instantiate(enemyToSpawn, spawnPosition.position, Quaternion.identity);
 
             // This counts spawns, not kills. Kills arrive in enemiesDefeatedThisWave from
             // elsewhere.

@@ -16,7 +16,7 @@ public class UnreefSailsButtonDisableScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if ((int)speedController.reefSetting == (int)ShipSpeedController.reefSettings.NoReef)
+        if (speedController.reefSetting == ShipSpeedController.reefSettings.NoReef)
         {
             button.interactable = false;
         }
