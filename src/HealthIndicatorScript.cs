@@ -17,7 +17,6 @@ public class HealthIndicatorScript : MonoBehaviour
     {
         // Compare the current health with the max health and sets
         // the slider accordingly.
-        float currentHealth = shipHealthController.currentHP / shipHealthController.maxHP;
-        slider.value = currentHealth;
+        slider.value = shipHealthController.currentHP / shipHealthController.maxHP;
     }
 }

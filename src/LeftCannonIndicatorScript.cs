@@ -19,13 +19,11 @@ public class LeftCannonIndicatorScript : MonoBehaviour
     void Update()
     {        
         // The reload time is read each frame, so a changed reload time takes effect immediately.
-        float delay = shipCannonController.reloadTime;
-
         // only update the UI if the cannons are reloading
         if (Time.time < shipCannonController.nextLeftFireTime)
         {
             // sets the slider value according to the time remaining on the ship's cannon's reload timer
-            slider.value = (shipCannonController.nextLeftFireTime - Time.time) / delay;
+            slider.value = (shipCannonController.nextLeftFireTime - Time.time) / shipCannonController.reloadTime;
         }
     }
 }

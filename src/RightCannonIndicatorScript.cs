@@ -18,11 +18,10 @@ public class RightCannonIndicatorScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float nextCannonTime = shipCannonController.reloadTime;
         // Once the cannon is ready the slider is no longer written, so it keeps its last value.
         if (Time.time < shipCannonController.nextRightFireTime)
         {
-            slider.value = (shipCannonController.nextRightFireTime - Time.time) / nextCannonTime;
+            slider.value = (shipCannonController.nextRightFireTime - Time.time) / shipCannonController.reloadTime;
         }
     }
 }

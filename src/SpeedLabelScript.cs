@@ -23,10 +23,8 @@ public class SpeedLabelScript : MonoBehaviour
 
     private void SetSpeedLabel()
     {
-        float updateSpeed = shipSpeedController.currentSpeed;
         // Speed per step times 400 gives the knots shown; 0.01 shows as 4. The int cast truncates.
-        updateSpeed = updateSpeed * 400;
-        int roundSpeed = (int)updateSpeed;
+        int roundSpeed = (int)(shipSpeedController.currentSpeed * 400);
         string pointFormat = string.Empty;
         switch (shipSpeedController.shipPoint)
         {
