@@ -104,8 +104,8 @@ public class PortPanelScript : MonoBehaviour
         {
             // The level is the index into the cost array, so each cost array needs at least three
             // entries.
-            int damageUpgradeCost = shipCannonController.rangeUpgradeCost[shipCannonController.rangeUpgradeLevel];
-            rangeCostLabel.SetText(damageUpgradeCost.ToString());
+            int rangeUpgradeCost = shipCannonController.rangeUpgradeCost[shipCannonController.rangeUpgradeLevel];
+            rangeCostLabel.SetText(rangeUpgradeCost.ToString());
             rangeLevelLabel.SetText(shipCannonController.rangeUpgradeCount.ToString());
         }
         else

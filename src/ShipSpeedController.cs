@@ -59,20 +59,20 @@ public class ShipSpeedController : MonoBehaviour
         // The angle is measured against the north marker's right axis. The four 90-degree sectors
         // leave the exact boundaries (±45 and ±135) unmatched, and there the previous heading
         // stays.
-        var targetAngle = Vector3.SignedAngle(transform.right, northMarker.right, Vector3.forward);
-        if (targetAngle > -45 && targetAngle < 45)
+        var directionAngle = Vector3.SignedAngle(transform.right, northMarker.right, Vector3.forward);
+        if (directionAngle > -45 && directionAngle < 45)
         {
             shipDirection = Direction.N;
         }
-        else if (targetAngle > 45 && targetAngle < 135)
+        else if (directionAngle > 45 && directionAngle < 135)
         {
             shipDirection = Direction.E;
         }
-        else if ((targetAngle > 135 && targetAngle <= 180) || (targetAngle > -180 && targetAngle < -135))
+        else if ((directionAngle > 135 && directionAngle <= 180) || (directionAngle > -180 && directionAngle < -135))
         {
             shipDirection = Direction.S;
         }
-        else if (targetAngle > -135 && targetAngle < -45)
+        else if (directionAngle > -135 && directionAngle < -45)
         {
             shipDirection = Direction.W;
         }
