@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 3: firing the player's cannons.
+// Firing the player's cannons.
 public class CannonTests : TestScene
 {
     [Fact]

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 4 and 6: hull damage and sinking, and the credit for a sunk enemy.
+// Hull damage and sinking, and the credit for a sunk enemy.
 public class DamageTests : TestScene
 {
     [Fact]

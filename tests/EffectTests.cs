@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 19 and 20: effects and volume.
+// Effects and volume.
 public class EffectTests : TestScene
 {
     [Fact]

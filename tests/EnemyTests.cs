@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5 and 15: enemy ships, and the harbour turret.
+// Enemy ships, and the harbour turret.
 public class EnemyTests : TestScene
 {
     [Fact]

@@ -3,7 +3,7 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-// Jobs 7, 8, 9 and 13: the campaign, game over, survival and difficulty.
+// The campaign, game over, survival and difficulty.
 public class GameControllerTests : TestScene
 {
     [Fact]

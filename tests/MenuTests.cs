@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 16, 17 and 18: menus and scene loading, the loading screen, and the credits.
+// Menus and scene loading, the loading screen, and the credits.
 public class MenuTests : TestScene
 {
     [Fact]

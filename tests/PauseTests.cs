@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Job 11: pause menus.
+// Pause menus.
 public class PauseTests : TestScene
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 10: port and upgrades.
+// Port and upgrades.
 public class PortTests : TestScene
 {
     [Fact]

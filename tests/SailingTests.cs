@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 and 2: wind and points of sail, and sailing the player's ship.
+// Wind and points of sail, and sailing the player's ship.
 public class SailingTests : TestScene
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 14: camera and screen aids.
+// Camera and screen aids.
 public class ScreenAidTests : TestScene
 {
     [Fact]

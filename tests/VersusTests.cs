@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 12: versus.
+// Versus.
 public class VersusTests : TestScene
 {
     [Fact]
