@@ -61,7 +61,7 @@ public abstract class TestScene
         foreach (FieldInfo field in typeof(T).GetFields())
         {
             Type type = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType;
-            if ((object)field.GetValue(script) != null || (type != typeof(GameObject) && !widgetTypes.Contains(type)))
+            if (field.GetValue(script) != null || (type != typeof(GameObject) && !widgetTypes.Contains(type)))
             {
                 continue;
             }
